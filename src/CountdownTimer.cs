@@ -32,7 +32,7 @@ public class CountdownTimer : MonoBehaviour {
 
         if (timer <= nextTime)
         {
-            nextTime = timer - 1;
+            nextTime -= 1;
 
             if(timer <= 5)
             {
