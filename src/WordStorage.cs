@@ -181,6 +181,7 @@ public class WordStorage : MonoBehaviour
 
         // One slot per word for the indexes already used, starting with the first word.
         compareArray = new int[stringArray.Length];
+        Array.Fill(compareArray, -1);
         x = UnityEngine.Random.Range(0, stringArray.Length);
         compareArray[0] = x;
         counter = 0;
@@ -237,9 +238,15 @@ public class WordStorage : MonoBehaviour
         finalList.Add(stringArray[x]);
 
         counter++;
+        // Every word has been used: starts the list over, keeping out only the word just answered.
+        if (counter == compareArray.Length)
+        {
+            Array.Fill(compareArray, -1);
+            compareArray[0] = x;
+            counter = 1;
+        }
         compareint();
         word = stringArray[x];
-        // Holds one slot per word, so playing more words than the category has runs past the end.
         compareArray[counter] = x;
 
         // Blocks further answers until the phone returns upright.
@@ -249,11 +256,13 @@ public class WordStorage : MonoBehaviour
     void Update()
     {
 
-        // Time ran out: logs the unanswered word as a pass, then sets 2 so CountdownTimer loads
-        // the results.
+        // Time ran out: logs the word on screen, if unanswered, as a pass, then sets 2 so
+        // CountdownTimer loads the results.
         if(CountdownTimer.timerReps == 0) {
-            finalList.Add(stringArray[x]);
-            answerArray.Add(0);
+            if(changeWord) {
+                finalList.Add(stringArray[x]);
+                answerArray.Add(0);
+            }
             CountdownTimer.timerReps = 2;
         } else if(Input.deviceOrientation == DeviceOrientation.FaceDown && changeWord) {
             if(a <= 0) {
@@ -285,6 +294,9 @@ public class WordStorage : MonoBehaviour
             } else {
                 z -= Time.deltaTime;
             }
+        } else {
+            a = ab;
+            b = ab;
         }    
     }
 }

@@ -102,12 +102,13 @@ public class GameTests {
         Assert.Equal(Color.red, camera.backgroundColor);
         Assert.Equal(new[] { 1, 0 }, WordStorage.answerArray);
 
-        for(int i = 0; i < 18; i++) {
+        // Past the category's 25 words, the list starts over.
+        for(int i = 0; i < 28; i++) {
             Hold(DeviceOrientation.LandscapeLeft, 0.5f);
             Hold(i % 2 == 0 ? DeviceOrientation.FaceDown : DeviceOrientation.FaceUp, 0.5f);
         }
-        Assert.Equal(20, WordStorage.finalList.Count);
-        Assert.Equal(20, WordStorage.finalList.Distinct().Count());
+        Assert.Equal(30, WordStorage.finalList.Count);
+        Assert.Equal(25, WordStorage.finalList.Take(25).Distinct().Count());
     }
 
     [Fact]
