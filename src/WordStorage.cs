@@ -37,12 +37,12 @@ public class WordStorage : MonoBehaviour
 
     /// <summary>
     /// Hold timers: a tilt, or the return to upright, must last 0.25 seconds before it counts, so
-    /// brief wobbles are ignored. z starts at 1 so the first return waits a full second.
+    /// brief wobbles are ignored. uprightHold starts at 1 so the first return waits a full second.
     /// </summary>
-    float z = 1f;
-    static float ab = 0.25f;
-    float a = ab;
-    float b = ab;
+    float uprightHold = 1f;
+    static float holdTime = 0.25f;
+    float downHold = holdTime;
+    float upHold = holdTime;
 
     public static List<string> finalList = new List<string>();
     public static List<int> answerArray = new List<int>();
@@ -218,9 +218,9 @@ public class WordStorage : MonoBehaviour
     }
     public void compareint()
     {
-        foreach (int a in compareArray)
+        foreach (int used in compareArray)
         {
-            if (x == a)
+            if (x == used)
             {
                 stopThere();
             }
@@ -229,9 +229,9 @@ public class WordStorage : MonoBehaviour
 
     public void gameplayProcess()
     {
-        foreach (int a in compareArray)
+        foreach (int used in compareArray)
         {
-            Debug.Log("compare array: " + a);
+            Debug.Log("compare array: " + used);
         }
 
         // Records the word just answered; the matching answer is added by the caller.
@@ -265,38 +265,38 @@ public class WordStorage : MonoBehaviour
             }
             CountdownTimer.timerReps = 2;
         } else if(Input.deviceOrientation == DeviceOrientation.FaceDown && changeWord) {
-            if(a <= 0) {
+            if(downHold <= 0) {
                 gameplayProcess();
                 correctAnswer();
                 answerArray.Add(1);
-                a = ab;
+                downHold = holdTime;
             } else {
-                a -= Time.deltaTime;
+                downHold -= Time.deltaTime;
             }
         } else if(Input.deviceOrientation == DeviceOrientation.FaceUp && changeWord) {
-            if(b <= 0) {
+            if(upHold <= 0) {
                 gameplayProcess();
                 wrongAnswer();
                 answerArray.Add(0);
-                b = ab;
+                upHold = holdTime;
             } else {
-                b -= Time.deltaTime;
+                upHold -= Time.deltaTime;
             }
         } else if(Input.deviceOrientation != DeviceOrientation.FaceDown && Input.deviceOrientation != DeviceOrientation.FaceUp && !changeWord) {
-            if(z <= 0) {
+            if(uprightHold <= 0) {
                 GetComponent<Camera>().backgroundColor = color3;
                 uiCorrect.SetActive(false);
                 uiWrong.SetActive(false);
                 // The next word is shown only when the phone is upright again.
                 uiText.GetComponent<Text>().text = word;
                 changeWord = true;
-                z = ab;
+                uprightHold = holdTime;
             } else {
-                z -= Time.deltaTime;
+                uprightHold -= Time.deltaTime;
             }
         } else {
-            a = ab;
-            b = ab;
+            downHold = holdTime;
+            upHold = holdTime;
         }    
     }
 }
