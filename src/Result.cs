@@ -81,7 +81,7 @@ public class Result : MonoBehaviour {
             
             WordStorage.answerArray.Clear();
             WordStorage.finalList.Clear();
-            WordStorage.l.Clear();
+            WordStorage.lines.Clear();
 
             System.Array.Clear(testArray, 0, testArray.Length);
             System.Array.Clear(WordStorage.compareArray, 0, WordStorage.compareArray.Length);

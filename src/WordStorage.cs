@@ -14,7 +14,7 @@ public class WordStorage : MonoBehaviour
     StringReader reader;
     FileInfo theSourceFile;
 
-    string type, y;
+    string type, line;
 
     /// <summary>
     /// Static so Result and _GUIManager can clear them between rounds.
@@ -24,7 +24,7 @@ public class WordStorage : MonoBehaviour
     /// <summary>
     /// Index into stringArray of the word now shown.
     /// </summary>
-    int x;
+    int wordIndex;
     int counter;
 
     string word;
@@ -51,7 +51,7 @@ public class WordStorage : MonoBehaviour
     /// Is appended to, not replaced, so it has to be cleared before the next load or words from
     /// earlier rounds stay in.
     /// </summary>
-    public static List<string> l = new List<string>();
+    public static List<string> lines = new List<string>();
 
     /// <summary>
     /// Loads the Resources text asset for the level, one word per line, dropping blank lines. Level
@@ -153,19 +153,19 @@ public class WordStorage : MonoBehaviour
         TextAsset txtAsset = (TextAsset)Resources.Load(type, typeof(TextAsset));
         reader = new StringReader(txtAsset.text);
 
-        while ((y = reader.ReadLine()) != null)
+        while ((line = reader.ReadLine()) != null)
         {
-            if (y != string.Empty)
+            if (line != string.Empty)
             {
-                l.Add(y);
+                lines.Add(line);
             }   
         }
         
-        stringArray = l.ToArray();
+        stringArray = lines.ToArray();
 
-        foreach (var hm in stringArray)
+        foreach (var entry in stringArray)
         {
-            Debug.Log(hm);
+            Debug.Log(entry);
         }
     }
 
@@ -182,11 +182,11 @@ public class WordStorage : MonoBehaviour
         // One slot per word for the indexes already used, starting with the first word.
         compareArray = new int[stringArray.Length];
         Array.Fill(compareArray, -1);
-        x = UnityEngine.Random.Range(0, stringArray.Length);
-        compareArray[0] = x;
+        wordIndex = UnityEngine.Random.Range(0, stringArray.Length);
+        compareArray[0] = wordIndex;
         counter = 0;
 
-        uiText.GetComponent<Text>().text = stringArray[x];
+        uiText.GetComponent<Text>().text = stringArray[wordIndex];
         Debug.Log(TextManager.wordDisplay);
     }
 
@@ -213,14 +213,14 @@ public class WordStorage : MonoBehaviour
     public void stopThere()
     {
         Debug.Log("stop");
-        x = UnityEngine.Random.Range(0, stringArray.Length);
+        wordIndex = UnityEngine.Random.Range(0, stringArray.Length);
         compareint();
     }
     public void compareint()
     {
         foreach (int used in compareArray)
         {
-            if (x == used)
+            if (wordIndex == used)
             {
                 stopThere();
             }
@@ -235,19 +235,19 @@ public class WordStorage : MonoBehaviour
         }
 
         // Records the word just answered; the matching answer is added by the caller.
-        finalList.Add(stringArray[x]);
+        finalList.Add(stringArray[wordIndex]);
 
         counter++;
         // Every word has been used: starts the list over, keeping out only the word just answered.
         if (counter == compareArray.Length)
         {
             Array.Fill(compareArray, -1);
-            compareArray[0] = x;
+            compareArray[0] = wordIndex;
             counter = 1;
         }
         compareint();
-        word = stringArray[x];
-        compareArray[counter] = x;
+        word = stringArray[wordIndex];
+        compareArray[counter] = wordIndex;
 
         // Blocks further answers until the phone returns upright.
         changeWord = false;
@@ -260,7 +260,7 @@ public class WordStorage : MonoBehaviour
         // CountdownTimer loads the results.
         if(CountdownTimer.timerReps == 0) {
             if(changeWord) {
-                finalList.Add(stringArray[x]);
+                finalList.Add(stringArray[wordIndex]);
                 answerArray.Add(0);
             }
             CountdownTimer.timerReps = 2;

@@ -37,7 +37,7 @@ public class _GUIManager : MonoBehaviour{
         // starts clean.
         WordStorage.answerArray.Clear();
         WordStorage.finalList.Clear();
-        WordStorage.l.Clear();
+        WordStorage.lines.Clear();
 
         System.Array.Clear(WordStorage.compareArray, 0, WordStorage.compareArray.Length);
         System.Array.Clear(WordStorage.stringArray, 0, WordStorage.stringArray.Length);
@@ -71,7 +71,7 @@ public class _GUIManager : MonoBehaviour{
         
         WordStorage.answerArray.Clear();
         WordStorage.finalList.Clear();
-        WordStorage.l.Clear();
+        WordStorage.lines.Clear();
 
         System.Array.Clear(WordStorage.compareArray, 0, WordStorage.compareArray.Length);
         System.Array.Clear(WordStorage.stringArray, 0, WordStorage.stringArray.Length);

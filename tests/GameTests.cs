@@ -12,7 +12,7 @@ public class GameTests {
     const float frame = Program.frame;
 
     static WordStorage StartRound(int level) {
-        WordStorage.l.Clear();
+        WordStorage.lines.Clear();
         WordStorage.finalList.Clear();
         WordStorage.answerArray.Clear();
         CountdownTimer.timerReps = 1;
@@ -182,7 +182,7 @@ public class GameTests {
         Assert.Equal("1", Program.Find<scoreDisplayManager>().GetComponent<Text>().text);
         Assert.Empty(WordStorage.finalList);
         Assert.Empty(WordStorage.answerArray);
-        Assert.Empty(WordStorage.l);
+        Assert.Empty(WordStorage.lines);
     }
 
     static Text[] Revealed() {
@@ -298,7 +298,7 @@ public class GameTests {
     public void EveryLevelHasAWordList() {
         var words = new GameObject().AddComponent<WordStorage>();
         for(int level = 1; level <= 30; level++) {
-            WordStorage.l.Clear();
+            WordStorage.lines.Clear();
             words.readFileAndConvertToArray(level);
             Assert.True(WordStorage.stringArray.Length >= 22, "level " + level);
             Assert.DoesNotContain(WordStorage.stringArray, w => w.Trim() == "");
