@@ -177,7 +177,7 @@ public class WordStorage : MonoBehaviour
         
         uiCorrect.SetActive(false);
         uiWrong.SetActive(false);
-        readFileAndConvertToArray(_GUIManager.x);
+        readFileAndConvertToArray(_GUIManager.currentLevel);
 
         // One slot per word for the indexes already used, starting with the first word.
         compareArray = new int[stringArray.Length];

@@ -9,7 +9,7 @@ public class _GUIManager : MonoBehaviour{
     /// <summary>
     /// Level chosen in the menu, read by WordStorage when the game scene starts.
     /// </summary>
-    public static int x;
+    public static int currentLevel;
 
     public void pauseTheGame(int toPauseOrNotToPause){
         if(toPauseOrNotToPause == 1){
@@ -21,11 +21,11 @@ public class _GUIManager : MonoBehaviour{
 
     public void categoryButtonPressed(int level){
 
-        // The load happens at the end of the frame, so setting x after the call still takes
+        // The load happens at the end of the frame, so setting currentLevel after the call still takes
         // effect.
         SceneManager.LoadScene("GetReady");
 
-        x = level;
+        currentLevel = level;
         // Stored so playAgain can reload the same category.
         PlayerPrefs.SetInt("CurrentLevel", level);
     }
@@ -42,7 +42,7 @@ public class _GUIManager : MonoBehaviour{
         System.Array.Clear(WordStorage.compareArray, 0, WordStorage.compareArray.Length);
         System.Array.Clear(WordStorage.stringArray, 0, WordStorage.stringArray.Length);
 
-        x = PlayerPrefs.GetInt("CurrentLevel");
+        currentLevel = PlayerPrefs.GetInt("CurrentLevel");
         SceneManager.LoadScene("GetReady");
     }
 

@@ -17,7 +17,7 @@ public class GameTests {
         WordStorage.answerArray.Clear();
         CountdownTimer.timerReps = 1;
         Time.timeScale = 1;
-        _GUIManager.x = level;
+        _GUIManager.currentLevel = level;
         Input.deviceOrientation = DeviceOrientation.LandscapeLeft;
         Program.Open("Game01");
         Program.Run(frame);
@@ -40,7 +40,7 @@ public class GameTests {
         Program.Run(frame);
 
         Assert.Equal("GetReady", Host.scene);
-        Assert.Equal(7, _GUIManager.x);
+        Assert.Equal(7, _GUIManager.currentLevel);
         Assert.Equal(7, PlayerPrefs.GetInt("CurrentLevel"));
     }
 
@@ -203,12 +203,12 @@ public class GameTests {
         PlayerPrefs.SetInt("CurrentLevel", 8);
         StartRound(8);
         RunUntilResult();
-        _GUIManager.x = 0;
+        _GUIManager.currentLevel = 0;
         Program.Find<_GUIManager>().playAgain();
         Assert.Empty(WordStorage.finalList);
         Program.Run(frame);
         Assert.Equal("GetReady", Host.scene);
-        Assert.Equal(8, _GUIManager.x);
+        Assert.Equal(8, _GUIManager.currentLevel);
 
         StartRound(8);
         RunUntilResult();
