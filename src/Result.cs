@@ -27,7 +27,7 @@ public class Result : MonoBehaviour {
 
     private int score;
 
-    public static string[] testArray;
+    public static string[] playedWords;
 
     private int i;
 
@@ -38,7 +38,7 @@ public class Result : MonoBehaviour {
         i = 0;
 
         // Copied so the shared lists can be cleared at the end while this array is still read.
-        testArray = WordStorage.finalList.ToArray();
+        playedWords = WordStorage.finalList.ToArray();
         score = 0;
         end = false;
         x = 0;
@@ -55,10 +55,10 @@ public class Result : MonoBehaviour {
             timer -= Time.deltaTime;
         }
 
-        if(timer <= 0 && i < testArray.Length) {
+        if(timer <= 0 && i < playedWords.Length) {
             
             GameObject clone = Instantiate(resultDisplay);
-            clone.GetComponent<Text>().text = testArray[i];
+            clone.GetComponent<Text>().text = playedWords[i];
             clone.transform.SetParent(canvasParent.transform, false);
 
             // answerArray index i must match finalList index i; WordStorage adds one word and one
@@ -77,13 +77,13 @@ public class Result : MonoBehaviour {
 
         // Clears the shared round data once after the last word, so the next round starts empty;
         // end stops a repeat.
-        if(timer <= 0 && i >= testArray.Length && !end) {
+        if(timer <= 0 && i >= playedWords.Length && !end) {
             
             WordStorage.answerArray.Clear();
             WordStorage.finalList.Clear();
             WordStorage.lines.Clear();
 
-            System.Array.Clear(testArray, 0, testArray.Length);
+            System.Array.Clear(playedWords, 0, playedWords.Length);
             System.Array.Clear(WordStorage.compareArray, 0, WordStorage.compareArray.Length);
             System.Array.Clear(WordStorage.stringArray, 0, WordStorage.stringArray.Length);
 
