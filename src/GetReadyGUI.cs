@@ -14,7 +14,7 @@ public class GetReadyGUI : MonoBehaviour {
     /// Phase marker: 0 get-ready, 1 counting, 2 scene load requested, which stops both branches
     /// from running again.
     /// </summary>
-    private int x;
+    private int phase;
     private Text text;
     private bool canSound;
     private float timer;
@@ -40,7 +40,7 @@ public class GetReadyGUI : MonoBehaviour {
 
         if(readyGame) {
 
-            if(timer > 0 && x == 0) {
+            if(timer > 0 && phase == 0) {
 
                 if(canSound) {
                     getreadyFX.Play();
@@ -51,20 +51,20 @@ public class GetReadyGUI : MonoBehaviour {
                 timer -= Time.deltaTime;
             }
 
-            if(timer <= 0 && x == 0) {
-                x = 1;
+            if(timer <= 0 && phase == 0) {
+                phase = 1;
                 timer = 3;
                 nexttime = timer - 1;
             }
 
-            if(timer > 0 && x == 1) {
+            if(timer > 0 && phase == 1) {
                 timer -= Time.deltaTime;
                 text.text = timer.ToString("F0");
             }
 
             // Loads at 1 rather than 0, so the shown count reads 3, 2, 1 and never 0.
-            if(timer <= 1 && x == 1) {
-                x = 2;
+            if(timer <= 1 && phase == 1) {
+                phase = 2;
                 SceneManager.LoadScene("Game01");
             }
 
